@@ -1,0 +1,14 @@
+using System.Runtime.CompilerServices;
+
+namespace Com.Google.Android.Gms.Common.Api
+{
+	public interface Result
+	{
+		Status getStatus();
+	}
+
+	public interface ResultCallback<R> where R : Result
+	{
+		void onResult(R arg_Result_1);
+	}
+}
