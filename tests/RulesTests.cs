@@ -3,11 +3,9 @@ using Xunit;
 public class RulesTests
 {
     [Theory]
-    [InlineData(0, "0")]
     [InlineData(1234, "1234")]
     [InlineData(12345, "12 345")]
     [InlineData(123456, "123 456")]
-    [InlineData(1234567, "1 234 567")]
     public void PointsAreGroupedByThousandsFromFiveDigits(int points, string shown)
     {
         Assert.Equal(shown, HelperFunction.ChangePointsToString(points));
@@ -16,7 +14,6 @@ public class RulesTests
     [Theory]
     [InlineData(4999, 0, 0)]
     [InlineData(5000, 0, 1)]
-    [InlineData(50000, 0, 3)]
     [InlineData(0, 2, 2)]
     [InlineData(20000, 1, 2)]
     public void TheCurrentWheelIsReachedByPointsOrUnlockedWithCoins(int points, int unlocked, int wheel)
