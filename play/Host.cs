@@ -27,7 +27,7 @@ public static class Host
                 if (!Engine.Click(target)) output = arg + " can't be touched\n";
                 break;
             case "spin":
-                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)) return "spin takes pixels\n";
+                if (!Number(arg, out float dx)) return "spin takes pixels\n";
                 Spin(dx);
                 break;
             case "key":
@@ -35,13 +35,13 @@ public static class Host
                 Engine.PressKey(key);
                 break;
             case "wait":
-                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "wait takes seconds\n";
+                if (!Number(arg, out float seconds)) return "wait takes seconds\n";
                 Engine.Run(seconds);
                 break;
             case "slide":
                 string[] slide = arg.Split(' ');
                 var slider = Engine.Find(slide[0])?.GetComponent<Slider>();
-                if (slider == null || slide.Length < 2 || !float.TryParse(slide[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return "slide takes a slider's path and a value\n";
+                if (slider == null || slide.Length < 2 || !Number(slide[1], out float value)) return "slide takes a slider's path and a value\n";
                 slider.value = value;
                 break;
             case "show":
@@ -84,6 +84,9 @@ public static class Host
         if (wheel != null) screen.Append("  wheel " + (wheel.GetBool("isHidden") ? "hidden" : "shown") + "\n");
         return screen.ToString();
     }
+
+    private static bool Number(string text, out float number) =>
+        float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 
     private static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
 }

@@ -402,7 +402,7 @@ namespace UnityEngine
             pendingAsync = null;
             Scene = scene;
             Scenes[scene]();
-            AwakeActive();
+            AwakeActive(Behaviours());
         }
 
         public static GameObject Find(string path, bool activeOnly = false)
@@ -451,8 +451,8 @@ namespace UnityEngine
         {
             frame++;
             Time.time += FrameTime;
-            AwakeActive();
             var behaviours = Behaviours();
+            AwakeActive(behaviours);
             foreach (var b in behaviours.Where(b => !b.started && b.enabled && b.gameObject.activeInHierarchy))
             {
                 b.started = true;
@@ -520,9 +520,9 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Behaviours() => objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
-        private static void AwakeActive()
+        private static void AwakeActive(List<MonoBehaviour> behaviours)
         {
-            foreach (var b in Behaviours().Where(b => !b.awoken && b.gameObject.activeInHierarchy))
+            foreach (var b in behaviours.Where(b => !b.awoken && b.gameObject.activeInHierarchy))
             {
                 b.awoken = true;
                 Send(b, "Awake");
