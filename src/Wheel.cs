@@ -188,7 +188,7 @@ public class Wheel : MonoBehaviour
             }
         }
 
-        if (bankrupt_counter > 10)
+        if (bankrupt_counter > 11) // counted up since the check above: the spin may land on bankrupt
         {
             if (calculateSpinTurn == 1)
             {

@@ -34,6 +34,13 @@ public class ScreensTests
         Assert.Equal(Message(Sector(Bronze)), Board);
         Assert.NotEqual(0f, Engine.Find("Wheel").transform.eulerAngles.z);
 
+        // Ten spins kept off bankrupt: this one is kept off too, and the count goes on.
+        Start("ClassicGame", points: 5000);
+        PlayerPrefs.SetInt("bankrupt_counter", 10);
+        Do("spin 900");
+        Assert.NotEqual(0, Sector(Bronze));
+        Assert.Equal(11, PlayerPrefs.GetInt("bankrupt_counter"));
+
         Start("MultiGame");
         Assert.Equal("wheel_multi", Engine.Find("Wheel").GetComponent<SpriteRenderer>().sprite.name);
         Do("spin -200");
