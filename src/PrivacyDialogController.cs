@@ -37,13 +37,13 @@ public class PrivacyDialogController : MonoBehaviour
     public void PersonalizeAdsClick()
     {
         PlayerPrefs.SetInt("cookies_policy", 1);
-        SceneManager.LoadScene("Menu");
+        SceneManager.LoadScene(SceneNames.Menu);
     }
 
     public void NonPersonalizeAdsClick()
     {
         PlayerPrefs.SetInt("cookies_policy", 0);
-        SceneManager.LoadScene("Menu");
+        SceneManager.LoadScene(SceneNames.Menu);
     }
 
     public void ShowNonPersonalizeContent()

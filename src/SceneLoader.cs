@@ -19,7 +19,7 @@ public class SceneLoader : MonoBehaviour
     void Start()
     {
         roundText.GetComponent<Text>().text = Localize.GetLocalizedString("RoundText") + " " + PlayerPrefs.GetInt("current_round_multi");
-        StartCoroutine(AsynchronousLoad("MultiGame"));
+        StartCoroutine(AsynchronousLoad(SceneNames.MultiGame));
     }
 
     IEnumerator AsynchronousLoad(string scene)

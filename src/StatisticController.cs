@@ -50,7 +50,7 @@ public class StatisticController : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.Escape) && 
             !isUnlockDialogOpen && !isShopDialogOpen)
         {
-            SceneManager.LoadScene("Menu");
+            SceneManager.LoadScene(SceneNames.Menu);
         }
 
         if (Input.GetKeyDown(KeyCode.Escape) && isShopDialogOpen)
@@ -129,7 +129,7 @@ public class StatisticController : MonoBehaviour
                 GameServicesImpl.GetGoldenAchiev();
             }
 
-            SceneManager.LoadScene("Statistic");
+            SceneManager.LoadScene(SceneNames.Statistic);
         }
         else
         {
@@ -166,7 +166,7 @@ public class StatisticController : MonoBehaviour
             wheelPanels[i].transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(file);
         }
 
-        if (UnlockStage < 4)
+        if (UnlockStage < wheelPanels.Length)
         {
             for (int i = UnlockStage; i < wheelPanels.Length; i++)
             {
@@ -185,7 +185,7 @@ public class StatisticController : MonoBehaviour
 
     public void BackToMainMenu()
     {
-        SceneManager.LoadScene("Menu");
+        SceneManager.LoadScene(SceneNames.Menu);
     }
 
     public void HideCoinsEmptyText()
