@@ -6,7 +6,7 @@ using UnityEngine;
 public class Wheel : MonoBehaviour
 {
     private bool wheelDisabled = true;
-    private int calculateSpinTurn = 1;
+    private int spinDirection = 1;
 
     [SerializeField]
     private int num_players;
@@ -75,7 +75,7 @@ public class Wheel : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 if (this.gameObject.GetComponent<Collider2D>().OverlapPoint(pos))
                 {
                     mouseDownPosition = Input.mousePosition;
@@ -85,14 +85,13 @@ public class Wheel : MonoBehaviour
             }
             else if (Input.GetMouseButtonUp(0))
             {
-                Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 if (this.gameObject.GetComponent<Collider2D>().OverlapPoint(pos) || isDragging)
                 {
                     mouseUpPosition = Input.mousePosition;
                     
                     isDragging = false;
 
-                    Vector3 direction = mouseUpPosition - mouseDownPosition;
                     distanceSpin = mouseUpPosition.x - mouseDownPosition.x;
                     distanceSpin = -distanceSpin;
                     
@@ -107,12 +106,10 @@ public class Wheel : MonoBehaviour
 
             if (isDragging)
             {
-                Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 if (this.gameObject.GetComponent<Collider2D>().OverlapPoint(pos))
                 {
-                    Vector3 curMouse = Input.mousePosition;
-                    distance = (mouseDownPosition.x - curMouse.x) / 10.0f;
-                    float cur_z = this.transform.eulerAngles.z;
+                    distance = (mouseDownPosition.x - Input.mousePosition.x) / 10.0f;
 
                     if (isFirstDrag)
                     {
@@ -141,11 +138,11 @@ public class Wheel : MonoBehaviour
 
         if (distanceSpin < 0)
         {
-            calculateSpinTurn = -1;
+            spinDirection = -1;
         }
         else
         {
-            calculateSpinTurn = 1;
+            spinDirection = 1;
         }
 
 
@@ -167,7 +164,7 @@ public class Wheel : MonoBehaviour
         // calculation of current rotation angle
         while (!isCurrentPointValid)
         {
-            if(calculateSpinTurn == 1)
+            if(spinDirection == 1)
             {
                 currentDegree = (currentDegree + maxAngle) % 360;
             }
@@ -190,7 +187,7 @@ public class Wheel : MonoBehaviour
 
         if (bankrupt_counter > 11) // counted up since the check above: the spin may land on bankrupt
         {
-            if (calculateSpinTurn == 1)
+            if (spinDirection == 1)
             {
                 currentDegree = (currentDegree + maxAngle) % 360;
             }
@@ -232,7 +229,7 @@ public class Wheel : MonoBehaviour
         {
             //angle to rotate
             float angle = MoveCurve.Evaluate(timer / time) * maxAngle;
-            if (calculateSpinTurn == 1)
+            if (spinDirection == 1)
             {
                 transform.localRotation = Quaternion.Euler(new Vector3(0, 0, startAngle + angle));
             }
@@ -260,7 +257,7 @@ public class Wheel : MonoBehaviour
 
         }
 
-        if (calculateSpinTurn == 1)
+        if (spinDirection == 1)
         {
             transform.localRotation = Quaternion.Euler(new Vector3(0, 0, maxAngle + startAngle));
             currentPoint = CalculatePoints((maxAngle + startAngle)%360);
