@@ -615,9 +615,7 @@ public class GameController : MonoBehaviour
         /// </summary>
         private void CheckMultiParameters()
         {
-            var gameState = GameState.Instance;
-            var state = gameState.State; 
-            numberPlayers = state.LastMultiGame.numOfPlayers;
+            numberPlayers = GameState.Instance.State.LastMultiGame.numOfPlayers;
         }
 
        
@@ -626,11 +624,7 @@ public class GameController : MonoBehaviour
         /// </summary>
         private bool HaveCoins(int coins)
         {
-            var gameState = GameState.Instance;
-            var state = gameState.State;
-            
-            Statistic stat = new Statistic(state);
-            if (stat.CoinsToSpend >= coins)
+            if (new Statistic(GameState.Instance.State).CoinsToSpend >= coins)
             {
                 return true;
             }

@@ -5,7 +5,6 @@ public static class HelperFunction
     //point convert to string
     public static string ChangePointsToString(int points)
     {
-        string converted_points;
         string str_points = points.ToString();
         string str_new_points = string.Empty;
 
@@ -39,9 +38,8 @@ public static class HelperFunction
         {
             return str_points;
         }
-        converted_points = ReverseString(str_new_points);
         // Trim drops the leading space a full last group leaves, e.g. 123456.
-        return converted_points.Trim();
+        return ReverseString(str_new_points).Trim();
     }
 
     public static string ReverseString(string s)

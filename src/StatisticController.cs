@@ -141,9 +141,7 @@ public class StatisticController : MonoBehaviour
 
     private void ShowSingleStats()
     {
-        GameState gs = GameState.Instance;
-        State state = gs.State;
-        Statistic statistic = new Statistic(state);
+        Statistic statistic = new Statistic(GameState.Instance.State);
 
         ResultPanel.transform.Find("WonNumber").GetComponent<Text>().text = statistic.WonSingleGames.ToString();
         ResultPanel.transform.Find("PointsNumber").GetComponent<Text>().text = HelperFunction.ChangePointsToString(statistic.TotalSinglePoints);

@@ -44,11 +44,7 @@ public class Wheel : MonoBehaviour
 
     private void SetCurrentWheel()
     {
-        GameState gs = GameState.Instance;
-        State state = gs.State;
-        Statistic statistic = new Statistic(state);
-
-        CurrentWheel = statistic.CurrentWheel;
+        CurrentWheel = new Statistic(GameState.Instance.State).CurrentWheel;
         
         string dict = Localize.GetLocalizedString("Dict");
         string file = "Wheels/" + dict + "/" + HelperConstants.StagesFiles[CurrentWheel];
